@@ -91,10 +91,10 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
                     {
                         if (c.Type == JTokenType.Date)
                         {
-                            // Date values are rebuilt from the parent property's raw JSON text,
-                            // taking the third quote-delimited piece, so the original text is
-                            // shown rather than the parsed DateTime's formatting.
-                            node.Value = c.Parent.ToString().Split(new string[] { "\"" }, System.StringSplitOptions.RemoveEmptyEntries)[2];
+                            // Date values are shown as their ISO JSON text, rather than the parsed
+                            // DateTime's culture formatting, whether their parent is a property or
+                            // an array.
+                            node.Value = c.ToString(Newtonsoft.Json.Formatting.None).Trim('"');
                         }
                         else
                         {
