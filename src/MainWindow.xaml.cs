@@ -59,7 +59,13 @@ namespace Microsoft.Commerce.Tools.LogExplorer
         private void btnSearch_Click(object sender, RoutedEventArgs e)
         {
             var keyword = tbSearch.Text.Trim();
-            if (string.IsNullOrWhiteSpace(keyword)) return;
+            if (string.IsNullOrWhiteSpace(keyword))
+            {
+                // An emptied box shows every entry again.
+                LogView.ItemsSource = _logs;
+                ShowResultMessage(_logs);
+                return;
+            }
 
             // Case-insensitive substring match on the raw JSON line, so keys and punctuation can
             // match too.
@@ -100,9 +106,8 @@ namespace Microsoft.Commerce.Tools.LogExplorer
             fileDialog.CheckPathExists = true;
             fileDialog.ValidateNames = true;
             fileDialog.Multiselect = true;
-            // A cancelled dialog gives an empty FileNames array, which returns below while keeping
-            // the current logs.
-            fileDialog.ShowDialog();
+            // A cancelled dialog returns here, keeping the current logs and the files Reload reads.
+            if (fileDialog.ShowDialog() != true) return;
 
             _fileFullNames = fileDialog.FileNames;
             if (_fileFullNames == null || _fileFullNames.Length == 0) return;

@@ -21,14 +21,13 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
                 case LogLevel.Warning:
                     color = Colors.LightYellow;
                     break;
+                case LogLevel.Critical:
                 case LogLevel.Error:
                     color = Colors.Red;
                     break;
                 case LogLevel.Unknown:
                     color = Colors.Transparent;
                     break;
-                // Critical falls in with the informational levels, so it is shown green, not red.
-                case LogLevel.Critical:
                 case LogLevel.Information:
                 case LogLevel.Verbose:
                 default:

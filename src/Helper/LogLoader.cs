@@ -63,9 +63,9 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
                     var logContent = string.Empty;
                     try
                     {
-                        // FileShare.None makes the open fail while another process has the file
-                        // open; that failure is logged and the file skipped.
-                        using (FileStream fs = new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.None))
+                        // FileShare.ReadWrite lets a file be read while the writing process still
+                        // has it open.
+                        using (FileStream fs = new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                         using (StreamReader sr = new StreamReader(fs))
                         {
                             logContent = sr.ReadLine();

@@ -66,12 +66,15 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
 
         public void Dispose()
         {
-            // Both writers must already exist here, or this throws.
-            sw_log.Close();
-            sw_log.Dispose();
+            // A writer that was never opened is skipped; both are cleared so the next write opens
+            // them again.
+            sw_log?.Close();
+            sw_log?.Dispose();
+            sw_log = null;
 
-            sw_exception.Close();
-            sw_exception.Dispose();
+            sw_exception?.Close();
+            sw_exception?.Dispose();
+            sw_exception = null;
         }
     }
 }

@@ -25,6 +25,8 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Tests
         {
             string first = WriteFile(InfoLine, "", ErrorLine);
             string second = WriteFile(ErrorLine);
+            // The writing process still holds the second file open.
+            using FileStream writer = new FileStream(second, FileMode.Append, FileAccess.Write, FileShare.Read);
 
             var logs = LogLoader.ReadFromFile(new[] { first, first + ".missing", second });
 
@@ -56,6 +58,14 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Tests
             {
                 Assert.Contains($"row#2 in file \"{broken}\"", reader.ReadToEnd());
             }
+        }
+
+        [Fact]
+        public void Logger_DisposesWhenNoExceptionWasLogged()
+        {
+            new Logger().Dispose();
+            Logger.LogInformation("No exception logged");
+            new Logger().Dispose();
         }
 
         [Fact]
