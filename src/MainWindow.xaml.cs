@@ -15,7 +15,7 @@ namespace Microsoft.Commerce.Tools.LogExplorer
         /// Static, so the loaded entries and the chosen files are shared by every window instance.
         /// </summary>
         private static ObservableCollection<LogEntity> _logs;
-        private LogEntity _selectedLogEntitty;
+        private LogEntity _selectedLogEntity;
         private static string[] _fileFullNames;
 
         public MainWindow()
@@ -28,21 +28,19 @@ namespace Microsoft.Commerce.Tools.LogExplorer
         {
             if (LogView.SelectedItem == null)
             {
-                 _selectedLogEntitty = null;
+                _selectedLogEntity = null;
             }
             else
             {
 
-                 // Re-parses the raw line on every selection; the tree and message pane always
-                 // reflect the current row.
-                 _selectedLogEntitty = (LogEntity)LogView.SelectedItem;
-                string json = _selectedLogEntitty.Content;
-                JsonHelper jObj = new JsonHelper(json);
-                List<TreeNodeEntity> treeJson = jObj.GetTreeNodeEntity();
-                treeViewLog.ItemsSource = treeJson;
+                // Re-parses the raw line on every selection; the tree and message pane always
+                // reflect the current row.
+                _selectedLogEntity = (LogEntity)LogView.SelectedItem;
+                JsonHelper jParser = new JsonHelper(_selectedLogEntity.Content);
+                treeViewLog.ItemsSource = jParser.GetTreeNodeEntity();
 
                 // Null when the record has no top-level Message.
-                tbMessage.Text = jObj.GetAttribute("Message");
+                tbMessage.Text = jParser.GetAttribute("Message");
 
             }
         }
@@ -139,11 +137,11 @@ namespace Microsoft.Commerce.Tools.LogExplorer
 
         private void menuSearch_ActivityId_Click(object sender, RoutedEventArgs e)
         {
-            if (_selectedLogEntitty != null)
+            if (_selectedLogEntity != null)
             {
                 // Matches the Guid's default lowercase hyphenated text; an Empty id matches every
                 // line that lacks one.
-                tbSearch.Text = _selectedLogEntitty.ActivityId.ToString();
+                tbSearch.Text = _selectedLogEntity.ActivityId.ToString();
                 btnSearch_Click(null, null);
             }
             else
