@@ -43,10 +43,9 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
         /// Expects the numeric level; e.g. "2" gives Error. Text such as "Error" parses to 0, which
         /// is Unknown.
         /// </summary>
-        public static LogLevel ParseLogLevel(string hashcode)
+        public static LogLevel ParseLogLevel(string str)
         {
-            LogLevel level = (LogLevel)ParseInt(hashcode);
-            return level;
+            return (LogLevel)ParseInt(str);
         }
     }
 }

@@ -33,23 +33,23 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
             foreach (var p in paths)
             {
                 var path = p.Trim();
-                var jobj = jObj[path];
-                if (jobj == null)
+                var token = jObj[path];
+                if (token == null)
                 {
                     result = null;
                     break;
                 }
                 else
                 {
-                    result = jobj.ToString();
+                    result = token.ToString();
 
-                    if (jobj is JValue)
+                    if (token is JValue)
                     {
                         break;
                     }
-                    else if (jobj is JObject)
+                    else if (token is JObject)
                     {
-                        jObj = jobj as JObject;
+                        jObj = token as JObject;
                     }
                     else
                     {
