@@ -99,7 +99,6 @@ namespace Microsoft.Commerce.Tools.LogExplorer.Helper
                                     e.Host = host;
                                     e.ProcessId = Converter.ParseInt(processId);
                                     e.ThreadId = Converter.ParseInt(threadId);
-                                    e.Host = host;
                                     // The whole raw line is kept so search matches any text in the
                                     // record.
                                     e.Content = logContent;
